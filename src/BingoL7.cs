@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+[System.Serializable]
+public class BingoL7
+{
+    public GameObject bingo;
+    public Text bingoMultiplierText;
+    public Animator bingoAnimator;
+
+    /// <summary>
+    /// Filled at runtime, so hidden; an int matching Animator state hashes, compared against
+    /// bingoAnimator's current state.
+    /// </summary>
+    [HideInInspector]
+    public int bingoStateHash;
+}
