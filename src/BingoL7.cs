@@ -14,4 +14,9 @@ public class BingoL7
     /// </summary>
     [HideInInspector]
     public int bingoStateHash;
+    /// <summary>
+    /// Set once the bingo has played in a game of level nine.
+    /// </summary>
+    [HideInInspector]
+    public bool bingoTrigger;
 }

@@ -6,13 +6,13 @@ using UnityEngine.UI;
 
 public class GameControllerLevelEight : MonoBehaviour 
 {
-    public ScriptsL8 scripts;
-    public ItemsL8 items;
-    public CombosL8 combos;
-    public GamesL8 games;
-    public MenusL8 menus;
-    public HintL8 hints;
-    public BingoL8 bingos;
+    public ScriptsL7 scripts;
+    public ItemsL7 items;
+    public CombosL7 combos;
+    public GamesL7 games;
+    public MenusL7 menus;
+    public HintL7 hints;
+    public BingoL7 bingos;
     public MenuManager menuManager;
 
     private int playTime = 0;

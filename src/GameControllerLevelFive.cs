@@ -6,13 +6,13 @@ using UnityEngine.UI;
 
 public class GameControllerLevelFive : MonoBehaviour
 {
-    public ScriptsL5 scripts;
-    public ItemsL5 items;
-    public CombosL5 combos;
-    public GamesL5 games;
-    public MenusL5 menus;
-    public HintL5 hints;
-    public BingoL5 bingos;
+    public ScriptsL7 scripts;
+    public ItemsL7 items;
+    public CombosL7 combos;
+    public GamesL7 games;
+    public MenusL7 menus;
+    public HintL7 hints;
+    public BingoL7 bingos;
     public MenuManager menuManager;
     private int playTime;
     private int minutes;

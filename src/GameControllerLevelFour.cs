@@ -13,25 +13,25 @@ using System;
 public class GameControllerLevelFour : MonoBehaviour {
 
     //Scripts
-    public ScriptsL4 scripts;
+    public ScriptsL7 scripts;
 
     //Items
-    public ItemsL4 items;
+    public ItemsL7 items;
 
     //Combos
-    public CombosL4 combos;
+    public CombosL7 combos;
 
     //Games
-    public GamesL4 games;
+    public GamesL7 games;
 
     //Menus
-    public MenusL4 menus;
+    public MenusL7 menus;
 
     //Hint
-    public HintL4 hints;
+    public HintL7 hints;
 
     //Bingo game for message when the last object is found
-    public BingoL4 bingos;
+    public BingoL7 bingos;
 
     //Menu manager for updating menu
     public MenuManager menuManager;

@@ -11,19 +11,19 @@ using System.Linq;
 public class GameControllerLevelNine : MonoBehaviour
 {
     #region Public properties.
-    public ScriptsL9 scripts;
+    public ScriptsL7 scripts;
 
-    public ItemsL9 items;
+    public ItemsL7 items;
 
-    public CombosL9 combos;
+    public CombosL7 combos;
 
-    public GamesL9 games;
+    public GamesL7 games;
 
-    public MenusL9 menus;
+    public MenusL7 menus;
 
-    public HintL9 hints;
+    public HintL7 hints;
 
-    public BingoL9 bingos;
+    public BingoL7 bingos;
 
     public MenuManager menuManager;
 

@@ -10,13 +10,13 @@ using UnityEngine.UI;
 /// </summary>
 public class GameControllerLevelOne : MonoBehaviour
 {
-    public Scripts scripts;
-    public Items items;
-    public Combos combos;
-    public Games games;
-    public Menus menus;
-    public Hint hints;
-    public Bingo bingos;
+    public ScriptsL7 scripts;
+    public ItemsL7 items;
+    public CombosL7 combos;
+    public GamesL7 games;
+    public MenusL7 menus;
+    public HintL7 hints;
+    public BingoL7 bingos;
     public MenuManager menuManager;
 
     int playTime = 0;

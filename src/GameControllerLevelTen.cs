@@ -8,13 +8,13 @@ using UnityEngine.UI;
 public class GameControllerLevelTen : MonoBehaviour
 {
 
-    public ScriptsL10       scripts;
-    public ItemsL10         items;
-    public CombosL10        combos;
-    public GamesL10         games;
-    public MenusL10         menus;
-    public HintL10          hints;
-    public BingoL10         bingos;
+    public ScriptsL7        scripts;
+    public ItemsL7          items;
+    public CombosL7         combos;
+    public GamesL7          games;
+    public MenusL7          menus;
+    public HintL7           hints;
+    public BingoL7          bingos;
     public MenuManager      menuManager;
 
 	private int 			playTime;

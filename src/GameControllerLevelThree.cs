@@ -10,13 +10,13 @@ using System.Linq;
 /// </summary>
 public class GameControllerLevelThree : MonoBehaviour
 {
-    public ScriptsL3 scripts;
-    public ItemsL3 items;
-    public CombosL3 combos;
-    public GamesL3 games;
-    public MenusL3 menus;
-    public HintL3 hints;
-    public BingoL3 bingos;
+    public ScriptsL7 scripts;
+    public ItemsL7 items;
+    public CombosL7 combos;
+    public GamesL7 games;
+    public MenusL7 menus;
+    public HintL7 hints;
+    public BingoL7 bingos;
     public MenuManager menuManager;
 
     private int playTime;

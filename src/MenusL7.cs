@@ -13,4 +13,5 @@ public class MenusL7
     public GameObject penaltyPauseMenu;
     public GameObject startMenu;
     public GameObject videoForCoinsMenu;
+    public HighScoreMenu highScoreMenuScript;
 }
