@@ -919,6 +919,7 @@ public class GameControllerLevelEight : MonoBehaviour
 
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
 
             if (games.game1.activeSelf)
                 games.game1.SetActive(false);
@@ -952,6 +953,7 @@ public class GameControllerLevelEight : MonoBehaviour
             StartCoroutine(Playtimer());
         }
         else if (GeneralSettings.world2CurrentLevel == 5)
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
 
 
@@ -977,6 +979,7 @@ public class GameControllerLevelEight : MonoBehaviour
             StartCoroutine(Playtimer());
         }
         else if (GeneralSettings.world2CurrentLevel == 5)
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
 
         SoundManager.Instance.BackgroundMenuMusicStop();

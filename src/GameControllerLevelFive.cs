@@ -1021,6 +1021,7 @@ public class GameControllerLevelFive : MonoBehaviour
             menuManager.ShowMenu(menus.videoForCoinsMenu);
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
             if (games.game1.activeSelf)
             {
                 games.game1.SetActive(false);
@@ -1038,8 +1039,7 @@ public class GameControllerLevelFive : MonoBehaviour
     }
 
     /// <summary>
-    /// Level 7 re-activates the board here, but level 8 does not, so a level 8 board hidden by
-    /// BuyCoins stays inactive.
+    /// Both modes re-activate the board that BuyCoins hid, and start their timer again.
     /// </summary>
     public void VideoForCoinsYes()
     {
@@ -1057,6 +1057,7 @@ public class GameControllerLevelFive : MonoBehaviour
 
         else if (GeneralSettings.currentLevel == 8)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
         SoundManager.Instance.BackgroundMenuMusicStop();
@@ -1081,6 +1082,7 @@ public class GameControllerLevelFive : MonoBehaviour
 
         else if (GeneralSettings.currentLevel == 8)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
         SoundManager.Instance.BackgroundMenuMusicStop();

@@ -121,7 +121,7 @@ public class GameControllerLevelFour : MonoBehaviour {
         timeInt = 30; //Countdown time
 
         //HINT
-        hints.hintDisableTime = 5.0f;
+        hints.hintDisableTime = 1.5f;
         hints.hintInactivityTime = 10.0f;
         hints.lostCoinsState = Animator.StringToHash("Base Layer.LoseCoins");
         hints.buyCoinsState = Animator.StringToHash("Base Layer.BuyHints");
@@ -351,7 +351,7 @@ public class GameControllerLevelFour : MonoBehaviour {
                     hints2[i].SetActive(false);
                 }
                 hints.hintInactivityTime = 10.0f;
-                hints.hintDisableTime = 5.0f;
+                hints.hintDisableTime = 1.5f;
                 CheckCoinsForHint();
             }
         }
@@ -859,7 +859,7 @@ public class GameControllerLevelFour : MonoBehaviour {
                 // showing.
                 PlayerPrefs.SetInt("coins", GeneralSettings.coins);
                 PlayerPrefs.Save();
-                CheckCoinsForHint();
+                hints.lostCoinsAnimator.Play(hints.lostCoinsState, -1, 0f);
                 HintTheObject(); //call the method to hint the object
             }
             else
@@ -949,13 +949,14 @@ public class GameControllerLevelFour : MonoBehaviour {
      */
     void BuyCoins()
     {
-        // The video offer pauses the game the same way PauseGame does, but game1 is hidden at once
-        // instead of after an animation, and the timer coroutines are not stopped here.
+        // The video offer pauses the game the same way PauseGame does, but game1 is hidden and the
+        // timer coroutines are stopped at once instead of after an animation.
         try
         {
             menuManager.ShowMenu(menus.videoForCoinsMenu);
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
             if (games.game1.activeSelf)
             {
                 games.game1.SetActive(false);
@@ -982,8 +983,8 @@ public class GameControllerLevelFour : MonoBehaviour {
     public void VideoForCoinsYes()
     {
         BannerAndInterstital.Instance.WatcUnityAdsVideoForCoins();
-        // Play resumes right after the ad call, without waiting for the ad to finish. Only level 5
-        // shows game1 again here.
+        // Play resumes right after the ad call, without waiting for the ad to finish. Both modes
+        // show game1 again here.
         Variables.startGame = true;
         Variables.pauseOn = false;
         if (GeneralSettings.currentLevel == 5)
@@ -996,6 +997,7 @@ public class GameControllerLevelFour : MonoBehaviour {
         }
         else if (GeneralSettings.currentLevel == 6)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
         SoundManager.Instance.BackgroundMenuMusicStop();
@@ -1023,6 +1025,7 @@ public class GameControllerLevelFour : MonoBehaviour {
         }
         else if (GeneralSettings.currentLevel == 6)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
         SoundManager.Instance.BackgroundMenuMusicStop();

@@ -968,6 +968,7 @@ public class GameControllerLevelNine : MonoBehaviour
 
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
 
             if (games.game1.activeSelf)
             {
@@ -993,8 +994,7 @@ public class GameControllerLevelNine : MonoBehaviour
 
         Variables.startGame = true;
         Variables.pauseOn = false;
-        // Only level 6 reactivates game1 here, so in level 7 the board stays hidden after this
-        // menu.
+        // Both modes show game1 again, which BuyCoins hid.
         if (GeneralSettings.world2CurrentLevel == 6)
         {
             if (!games.game1.activeSelf)
@@ -1005,6 +1005,7 @@ public class GameControllerLevelNine : MonoBehaviour
         }
         else if (GeneralSettings.world2CurrentLevel == 7)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 
@@ -1030,6 +1031,7 @@ public class GameControllerLevelNine : MonoBehaviour
         }
         else if (GeneralSettings.world2CurrentLevel == 7)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 

@@ -803,6 +803,7 @@ public class GameControllerLevelOne : MonoBehaviour
             menuManager.ShowMenu(menus.videoForCoinsMenu);
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
             games.game1.SetActive(false);
             ResetCombo();
             DisableHint();

@@ -667,6 +667,7 @@ public class GameControllerLevelSeven : MonoBehaviour {
 			menuManager.ShowMenu (menus.videoForCoinsMenu);
 			Variables.startGame = false;
 			Variables.pauseOn = true;
+			StopAllCoroutines();
 			if (games.game1.activeSelf == true) {
 				games.game1.SetActive (false);
 			}
@@ -691,6 +692,7 @@ public class GameControllerLevelSeven : MonoBehaviour {
 			}
 			StartCoroutine (Playtimer ());
 		} else if (GeneralSettings.world2CurrentLevel == 3) {
+			games.game1.SetActive(true);
 			StartCoroutine (CountdownTimer ());
 		}
 		SoundManager.Instance.BackgroundMenuMusicStop();
@@ -710,6 +712,7 @@ public class GameControllerLevelSeven : MonoBehaviour {
 			}
 			StartCoroutine (Playtimer ());
 		} else if (GeneralSettings.world2CurrentLevel == 3) {
+			games.game1.SetActive(true);
 			StartCoroutine (CountdownTimer ());
 		}
 		SoundManager.Instance.BackgroundMenuMusicStop();

@@ -959,6 +959,7 @@ public class GameControllerLevelSix : MonoBehaviour
             menuManager.ShowMenu(menus.videoForCoinsMenu);
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
 
             // The play field is hidden while the coins menu is open, and the state flags mark the
             // game as paused.
@@ -992,8 +993,7 @@ public class GameControllerLevelSix : MonoBehaviour
         //Start what is left of the play
         if (GeneralSettings.world2CurrentLevel == 0)
         {
-            // On level 1 the play field is not re-enabled here, since only level 0 reactivates
-            // game1.
+            // Both modes re-enable the play field, which BuyCoins hid.
             if (!games.game1.activeSelf)
             {
                 games.game1.SetActive(true);
@@ -1002,6 +1002,7 @@ public class GameControllerLevelSix : MonoBehaviour
         }
         else if (GeneralSettings.world2CurrentLevel == 1)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 
@@ -1031,6 +1032,7 @@ public class GameControllerLevelSix : MonoBehaviour
         }
         else if (GeneralSettings.world2CurrentLevel == 1)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 

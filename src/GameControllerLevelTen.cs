@@ -995,6 +995,7 @@ public class GameControllerLevelTen : MonoBehaviour
 
             Variables.startGame = false;            
             Variables.pauseOn = true;               
+            StopAllCoroutines();
 
             // disables game
             if (games.game1.activeSelf)
@@ -1028,7 +1029,7 @@ public class GameControllerLevelTen : MonoBehaviour
         Variables.pauseOn = false;
 
 
-        // Only level index 8 re-shows game1. Any other level depends on game1 still being active.
+        // Both modes show game1 again, which BuyCoins hid.
         if (GeneralSettings.world2CurrentLevel == 8)
         {
             if (!games.game1.activeSelf)
@@ -1039,6 +1040,7 @@ public class GameControllerLevelTen : MonoBehaviour
         }
         else if (GeneralSettings.world2CurrentLevel == 9)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 
@@ -1070,6 +1072,7 @@ public class GameControllerLevelTen : MonoBehaviour
         }
         else if (GeneralSettings.world2CurrentLevel == 9)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 

@@ -977,6 +977,7 @@ public class GameControllerLevelThree : MonoBehaviour
             menuManager.ShowMenu(menus.videoForCoinsMenu);
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
 
             if (games.game1.activeSelf)
             {
@@ -1009,12 +1010,12 @@ public class GameControllerLevelThree : MonoBehaviour
             {
                 games.game1.SetActive(true);
             }
-            // Only level 3 re-activates the board here. Level 4 restarts its countdown without
-            // re-activating the board.
+            // Both modes re-activate the board that BuyCoins hid.
             StartCoroutine(Playtimer());
         }
         else if (GeneralSettings.currentLevel == 4)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 
@@ -1040,6 +1041,7 @@ public class GameControllerLevelThree : MonoBehaviour
         }
         else if (GeneralSettings.currentLevel == 4)
         {
+            games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
         }
 

@@ -908,6 +908,7 @@ public class GameControllerLevelTwo : MonoBehaviour
             menuManager.ShowMenu(menus.videoForCoinsMenu);
             Variables.startGame = false;
             Variables.pauseOn = true;
+            StopAllCoroutines();
             if (games.game1.activeSelf)
             {
                 games.game1.SetActive(false);
@@ -933,6 +934,7 @@ public class GameControllerLevelTwo : MonoBehaviour
         BannerAndInterstital.Instance.WatcUnityAdsVideoForCoins();
         Variables.startGame = true;
         Variables.pauseOn = false;
+        games.game1.SetActive(true);
 
         if (GeneralSettings.currentLevel == 1)
         {
@@ -967,6 +969,7 @@ public class GameControllerLevelTwo : MonoBehaviour
     {
         Variables.startGame = true;
         Variables.pauseOn = false;
+        games.game1.SetActive(true);
 
         if (GeneralSettings.currentLevel == 1)
         {

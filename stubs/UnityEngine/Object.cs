@@ -23,6 +23,7 @@ namespace UnityEngine
             {
                 go.SetActive(false);
                 foreach (var child in go.transform.children.ToList()) DestroyImmediate(child.gameObject);
+                foreach (var c in go.components) c.destroyed = true;
                 SceneManager.objects.Remove(go);
             }
             else if (o is Component c)
