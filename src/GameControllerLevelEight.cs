@@ -953,8 +953,10 @@ public class GameControllerLevelEight : MonoBehaviour
             StartCoroutine(Playtimer());
         }
         else if (GeneralSettings.world2CurrentLevel == 5)
+        {
             games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
+        }
 
 
         SoundManager.Instance.BackgroundMenuMusicStop();
@@ -979,8 +981,10 @@ public class GameControllerLevelEight : MonoBehaviour
             StartCoroutine(Playtimer());
         }
         else if (GeneralSettings.world2CurrentLevel == 5)
+        {
             games.game1.SetActive(true);
             StartCoroutine(CountdownTimer());
+        }
 
         SoundManager.Instance.BackgroundMenuMusicStop();
         SoundManager.Instance.BackgroundMusicPlay();

@@ -1,0 +1,92 @@
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Level two's game: the objects are found in the order the item list shows them. Level index 1
+/// counts time up and is won when every hidden object of the scene is found; index 2 is time attack
+/// and ends when the countdown reaches zero.
+/// </summary>
+public class LevelTwoGameX : MonoBehaviour
+{
+    public GameControllerLevelTwo gameController;
+    public GameObject[] hiddenObjectsInThisGame;
+    private int pointsPerObject;
+
+    private void Start()
+    {
+        pointsPerObject = 10000;
+        StartCoroutine(StartGame(gameController.startGameTime));
+    }
+
+    private IEnumerator StartGame(float startGameTime)
+    {
+        yield return new WaitForSeconds(startGameTime);
+        Variables.startGame = true;
+        gameController.hiddenObjectsDictionary = LevelGame.StartDictionary(hiddenObjectsInThisGame, gameController.items);
+        for (var i = 0; i < 4; i++)
+        {
+            gameController.EnableCollider();
+        }
+    }
+
+    private void Update()
+    {
+        if (Variables.startGame)
+        {
+            FindHiddenObjects();
+            Win();
+        }
+    }
+
+    private void Win()
+    {
+        bool countUp = GeneralSettings.currentLevel == 1;
+        if (countUp ? gameController.numberOfHiddenObjects == hiddenObjectsInThisGame.Length : gameController.TimeInt == 0)
+        {
+            Variables.startGame = false;
+            // Only the count-up game advances its game number; time attack keeps its points apart.
+            if (countUp)
+            {
+                GeneralSettings.gameNumberInLevel[1]++;
+                PlayerPrefs.SetInt("levelTwoGameNumber", GeneralSettings.gameNumberInLevel[1]);
+            }
+            GeneralSettings.points[GeneralSettings.currentLevel] += gameController.pointsSum;
+            PlayerPrefs.SetInt(countUp ? "pointsInLevelTwo" : "pointsInLevelTwoTA", GeneralSettings.points[GeneralSettings.currentLevel]);
+            GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
+            PlayerPrefs.SetInt("coins", GeneralSettings.coins);
+            PlayerPrefs.Save();
+            StartCoroutine(CallFinishLevelHolder());
+        }
+    }
+
+    private IEnumerator CallFinishLevelHolder()
+    {
+        // The delay lets the bingo and found-object animations finish before the game hides.
+        yield return new WaitForSeconds(1.1f);
+        gameController.ResetCombo();
+        gameObject.SetActive(false);
+        gameController.menuManager.ShowMenu(gameController.menus.highScoreMenu);
+        gameController.scripts.highScoreScript.FinishHolderInHighScoreMenu();
+    }
+
+    private void FindHiddenObjects()
+    {
+        var touchedObject = LevelGame.TappedObject(gameController.RaycastFunct2D(Input.mousePosition));
+        if (touchedObject == "Background")
+        {
+            gameController.WrongAnswer();
+        }
+        else if (!string.IsNullOrEmpty(touchedObject) && touchedObject != "Buttons" && touchedObject != "BuyCoins")
+        {
+            LevelGame.ShowBingo(gameController.bingos, gameController.combos, GameObject.Find(touchedObject));
+            HiddenObject found = LevelGame.Find(touchedObject);
+            gameController.numberOfHiddenObjects++;
+            gameController.AddScore(pointsPerObject);
+            gameController.ChangeObjectInList(found.hiddenObjectName, found.translatedWord);
+            gameController.FillCombo();
+            gameController.ResetWrongAnswers();
+            gameController.DisableHint();
+        }
+        gameController.ComboByTime();
+    }
+}
