@@ -65,14 +65,15 @@ public class ItemsL9 : MonoBehaviour
         if (objectToDestroy.tag == "Untagged")
         {
             playerPrefsController.RemoveHiddenObjectsDictionaryItem(hiddenObjectsDictionary, objectToDestroy.name);
-            gameControllerLevelNine.ChangeObjectInList(objectToDestroy.name, objectToDestroy.tag);
+            HiddenObject found = objectToDestroy.GetComponent<HiddenObject>();
+            gameControllerLevelNine.ChangeObjectInList(found.hiddenObjectName, found.translatedWord);
             gameControllerLevelNine.FillCombo();
             gameControllerLevelNine.AddScore(10);
 
-            // The counter suffix makes each found object's name distinct, so the renamed object no
-            // longer matches a list key or another found object.
+            // The "_" and counter suffix makes each found object's name distinct, so the renamed
+            // object no longer matches another scene object (Object_1 + 1 would be Object_11).
             gameControllerLevelNine.numberOfHiddenObjects++;
-            objectToDestroy.name = objectToDestroy.name + gameControllerLevelNine.numberOfHiddenObjects;
+            objectToDestroy.name = objectToDestroy.name + "_" + gameControllerLevelNine.numberOfHiddenObjects;
             objectToDestroy.tag = objectToDestroy.name;
 
             // Hint, bubble and magic children are deactivated. Every other child stays active but
@@ -95,9 +96,9 @@ public class ItemsL9 : MonoBehaviour
             {
                 objectToDestroy.SetActive(true);
             }
-            // This checks the controller's dictionary, not this class's copy, because only the
-            // controller's copy is emptied as items are revealed.
-            if (gameControllerLevelNine.hiddenObjectsDictionary.Count == 0)
+            // The controller's dictionary empties when the last object is listed, and a listed
+            // object's text is blanked when it is found: every object is found when both are empty.
+            if (gameControllerLevelNine.hiddenObjectsDictionary.Count == 0 && item1text.text + item2text.text + item3text.text + item4text.text == string.Empty)
             {
                 // Alpha is restored on every child so the scene shows correctly the next time it
                 // is played.
@@ -107,6 +108,7 @@ public class ItemsL9 : MonoBehaviour
                     visible.a = 1;
                     child.GetComponent<SpriteRenderer>().color = visible;
                 }
+                Variables.startGame = false;
                 gameControllerLevelNine.games.game1.SetActive(false);
                 gameControllerLevelNine.numberOfHiddenObjects = 0;
                 gameControllerLevelNine.ResetWrongAnswers();
