@@ -32,7 +32,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => Data.strings[key] = value;
         public static string GetString(string key, string defaultValue = "") => Data.strings.TryGetValue(key, out var v) ? v : defaultValue;
         public static bool HasKey(string key) => Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
-        public static void DeleteKey(string key) { Data.ints.Remove(key); Data.strings.Remove(key); }
         public static void Save() => File.WriteAllText(filePath, JsonSerializer.Serialize(Data));
     }
 }

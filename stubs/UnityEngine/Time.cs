@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public static float deltaTime;
         internal static double now;
-        public static float time => (float)now;
         public static int frameCount;
     }
 }
