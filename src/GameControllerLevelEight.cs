@@ -363,6 +363,7 @@ public class GameControllerLevelEight : MonoBehaviour
 
         menuManager.ShowMenu(menus.gamePlayMenu);
 
+        StopAllCoroutines();
         StartCoroutine(WaitForPauseMenuToClose());
 
         if (!games.game1.activeSelf)

@@ -359,6 +359,7 @@ public class GameControllerLevelFive : MonoBehaviour
     {
         BannerAndInterstital.Instance.HideBanner();
         menuManager.ShowMenu(menus.gamePlayMenu);
+        StopAllCoroutines();
         StartCoroutine(WaitForPauseMenuToClose());
         if (!games.game1.activeSelf)
         {
@@ -381,7 +382,7 @@ public class GameControllerLevelFive : MonoBehaviour
             yield return null;
         } while (menus.pauseMenu.activeSelf || menus.penaltyPauseMenu.activeSelf);
         // Setting startGame again re-arms the while loop of the timer that is started next; the
-        // old timer coroutine was already stopped by WaitForAnimation.
+        // old timer coroutine was already stopped by WaitForAnimation or ResumeGame.
         Variables.startGame = true;
         Variables.pauseOn = false;
         if (GeneralSettings.currentLevel == 7)

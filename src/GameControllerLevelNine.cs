@@ -397,6 +397,7 @@ public class GameControllerLevelNine : MonoBehaviour
 
         menuManager.ShowMenu(menus.gamePlayMenu);
 
+        StopAllCoroutines();
         StartCoroutine(WaitForPauseMenuToClose());
         if (!games.game1.activeSelf)
         {

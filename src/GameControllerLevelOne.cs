@@ -291,6 +291,7 @@ public class GameControllerLevelOne : MonoBehaviour
         BannerAndInterstital.Instance.HideBanner();
 
         menuManager.ShowMenu(menus.gamePlayMenu);
+        StopAllCoroutines();
         // startGame stays false until both pause menus are closed, so the timer and the taps stay
         // paused until then.
         StartCoroutine(WaitForPauseMenuToClose());

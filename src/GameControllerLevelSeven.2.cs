@@ -263,6 +263,7 @@ public class GameControllerLevelSeven : MonoBehaviour {
 	public void ResumeGame() {
 		BannerAndInterstital.Instance.HideBanner();
 		menuManager.ShowMenu (menus.gamePlayMenu);
+		StopAllCoroutines();
 		StartCoroutine (WaitForPauseMenuToClose ());
 		if(games.game1.activeSelf == false) {
 			games.game1.SetActive(true);

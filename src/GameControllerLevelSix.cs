@@ -365,6 +365,7 @@ public class GameControllerLevelSix : MonoBehaviour
         BannerAndInterstital.Instance.HideBanner();
 
         menuManager.ShowMenu(menus.gamePlayMenu);
+        StopAllCoroutines();
         StartCoroutine(WaitForPauseMenuToClose());
 
         if (!games.game1.activeSelf)
@@ -982,8 +983,7 @@ public class GameControllerLevelSix : MonoBehaviour
 
     public void VideoForCoinsYes()
     {
-        // The timer is restarted here because StartGame or resume started the only running one,
-        // and it ended when startGame went false.
+        // The timer is restarted here because BuyCoins stopped the running one.
         BannerAndInterstital.Instance.WatcUnityAdsVideoForCoins();
 
         //Game state

@@ -392,6 +392,7 @@ public class GameControllerLevelTen : MonoBehaviour
 
         menuManager.ShowMenu(menus.gamePlayMenu);
 
+        StopAllCoroutines();
         StartCoroutine(WaitForPauseMenuToClose());
 
         if (!games.game1.activeSelf)
@@ -1054,8 +1055,8 @@ public class GameControllerLevelTen : MonoBehaviour
 
     }
     /// <summary>
-    /// Same resume path as the "yes" choice but with no video. The timer restarts because the
-    /// previous one stopped when startGame went false.
+    /// Same resume path as the "yes" choice but with no video. The timer restarts because
+    /// BuyCoins stopped the previous one.
     /// </summary>
     public void VideoForCoinsNo()
     {

@@ -38,6 +38,10 @@ public class PlayFlowTests
     public void PauseHidesTheBoardAfterItsAnimationAndResumeGoesOnByButtonOrEscape(int world, int level)
     {
         var scene = Start(world, level, 0);
+        // Resumed before the pause animation ends: the clock still goes on once a second.
+        scene.Click("pause");
+        scene.Click("resume");
+        AssertTimerRuns(scene);
         foreach (var byEscape in new[] { false, true })
         {
             if (byEscape) Play.Escape(); else scene.Click("pause");
