@@ -44,17 +44,7 @@ public class LevelFourGameX : MonoBehaviour
         if (countUp ? gameController.numberOfHiddenObjects == hiddenObjectsInThisGame.Length : gameController.TimeInt == 0)
         {
             Variables.startGame = false;
-            // Only the count-up game advances its game number; time attack keeps its points apart.
-            if (countUp)
-            {
-                GeneralSettings.gameNumberInLevel[5]++;
-                PlayerPrefs.SetInt("levelFourGameNumber", GeneralSettings.gameNumberInLevel[5]);
-            }
-            GeneralSettings.points[GeneralSettings.currentLevel] += gameController.pointsSum;
-            PlayerPrefs.SetInt(countUp ? "pointsInLevelFour" : "pointsInLevelFourTA", GeneralSettings.points[GeneralSettings.currentLevel]);
-            GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
-            PlayerPrefs.SetInt("coins", GeneralSettings.coins);
-            PlayerPrefs.Save();
+            LevelGame.SaveWorldOneWin("Four", countUp, gameController.pointsSum);
             StartCoroutine(CallFinishLevelHolder());
         }
     }

@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// What the game scripts of levels one to ten share, beside their own controller: the level's
-/// dictionary and the bingo shown on a find. Level five keeps its own copy in LevelFiveGameX.
+/// dictionary, the bingo shown on a find and what a won game saves. Level five keeps its own copy
+/// in LevelFiveGameX.
 /// </summary>
 public static class LevelGame
 {
@@ -72,5 +73,40 @@ public static class LevelGame
         GameObject found = GameObject.Find(touchedObject);
         found.GetComponent<Collider2D>().enabled = false;
         return found.GetComponent<HiddenObject>();
+    }
+
+    /// <summary>
+    /// Saves a won world-1 game under the keys GeneralSettings reads back: the count-up game's next
+    /// game number, the level's points (time attack apart, "TA") and the coins for finishing.
+    /// </summary>
+    public static void SaveWorldOneWin(string levelName, bool countUp, int pointsSum)
+    {
+        int index = GeneralSettings.currentLevel;
+        // Only the count-up game advances its game number.
+        if (countUp)
+        {
+            GeneralSettings.gameNumberInLevel[index]++;
+            PlayerPrefs.SetInt("level" + levelName + "GameNumber", GeneralSettings.gameNumberInLevel[index]);
+        }
+        GeneralSettings.points[index] += pointsSum;
+        PlayerPrefs.SetInt("pointsInLevel" + levelName + (countUp ? "" : "TA"), GeneralSettings.points[index]);
+        AddEndOfLevelCoins();
+    }
+
+    /// <summary>Saves a won world-2 game: the level's next game number and the coins for finishing.</summary>
+    public static void SaveWorldTwoWin(PlayerPrefsController playerPrefsController)
+    {
+        int index = GeneralSettings.world2CurrentLevel;
+        GeneralSettings.world2GameNumberInLevel[index]++;
+        // SaveGameNumber counts levels from 1.
+        playerPrefsController.SaveGameNumber(index + 1, GeneralSettings.world2GameNumberInLevel[index]);
+        AddEndOfLevelCoins();
+    }
+
+    static void AddEndOfLevelCoins()
+    {
+        GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
+        PlayerPrefs.SetInt("coins", GeneralSettings.coins);
+        PlayerPrefs.Save();
     }
 }

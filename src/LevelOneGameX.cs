@@ -42,13 +42,7 @@ public class LevelOneGameX : MonoBehaviour
         if (gameController.numberOfHiddenObjects == hiddenObjectsInThisGame.Length)
         {
             Variables.startGame = false;
-            GeneralSettings.gameNumberInLevel[0]++;
-            GeneralSettings.points[0] += gameController.pointsSum;
-            PlayerPrefs.SetInt("levelOneGameNumber", GeneralSettings.gameNumberInLevel[0]);
-            PlayerPrefs.SetInt("pointsInLevelOne", GeneralSettings.points[0]);
-            GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
-            PlayerPrefs.SetInt("coins", GeneralSettings.coins);
-            PlayerPrefs.Save();
+            LevelGame.SaveWorldOneWin("One", true, gameController.pointsSum);
             StartCoroutine(CallFinishLevelHolder());
         }
     }

@@ -53,12 +53,7 @@ public class LevelSixGameX : MonoBehaviour
         if (won)
         {
             Variables.startGame = false;
-            GeneralSettings.world2GameNumberInLevel[index]++;
-            // SaveGameNumber counts levels from 1.
-            playerPrefsController.SaveGameNumber(index + 1, GeneralSettings.world2GameNumberInLevel[index]);
-            GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
-            PlayerPrefs.SetInt("coins", GeneralSettings.coins);
-            PlayerPrefs.Save();
+            LevelGame.SaveWorldTwoWin(playerPrefsController);
             StartCoroutine(CallFinishLevelHolder());
         }
     }

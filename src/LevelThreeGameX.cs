@@ -44,17 +44,7 @@ public class LevelThreeGameX : MonoBehaviour
         if (countUp ? gameController.numberOfHiddenObjects == hiddenObjectsInThisGame.Length : gameController.TimeInt == 0)
         {
             Variables.startGame = false;
-            // Only the count-up game advances its game number; time attack keeps its points apart.
-            if (countUp)
-            {
-                GeneralSettings.gameNumberInLevel[3]++;
-                PlayerPrefs.SetInt("levelThreeGameNumber", GeneralSettings.gameNumberInLevel[3]);
-            }
-            GeneralSettings.points[GeneralSettings.currentLevel] += gameController.pointsSum;
-            PlayerPrefs.SetInt(countUp ? "pointsInLevelThree" : "pointsInLevelThreeTA", GeneralSettings.points[GeneralSettings.currentLevel]);
-            GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
-            PlayerPrefs.SetInt("coins", GeneralSettings.coins);
-            PlayerPrefs.Save();
+            LevelGame.SaveWorldOneWin("Three", countUp, gameController.pointsSum);
             StartCoroutine(CallFinishLevelHolder());
         }
     }

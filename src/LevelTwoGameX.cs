@@ -44,17 +44,7 @@ public class LevelTwoGameX : MonoBehaviour
         if (countUp ? gameController.numberOfHiddenObjects == hiddenObjectsInThisGame.Length : gameController.TimeInt == 0)
         {
             Variables.startGame = false;
-            // Only the count-up game advances its game number; time attack keeps its points apart.
-            if (countUp)
-            {
-                GeneralSettings.gameNumberInLevel[1]++;
-                PlayerPrefs.SetInt("levelTwoGameNumber", GeneralSettings.gameNumberInLevel[1]);
-            }
-            GeneralSettings.points[GeneralSettings.currentLevel] += gameController.pointsSum;
-            PlayerPrefs.SetInt(countUp ? "pointsInLevelTwo" : "pointsInLevelTwoTA", GeneralSettings.points[GeneralSettings.currentLevel]);
-            GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
-            PlayerPrefs.SetInt("coins", GeneralSettings.coins);
-            PlayerPrefs.Save();
+            LevelGame.SaveWorldOneWin("Two", countUp, gameController.pointsSum);
             StartCoroutine(CallFinishLevelHolder());
         }
     }
