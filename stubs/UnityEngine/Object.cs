@@ -15,8 +15,6 @@ namespace UnityEngine
 
         internal virtual Object Clone() => (Object)MemberwiseClone();
 
-        public static void Destroy(Object o) => DestroyImmediate(o);
-
         public static void DestroyImmediate(Object o)
         {
             if (o is GameObject go)
