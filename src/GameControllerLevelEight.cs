@@ -118,9 +118,9 @@ public class GameControllerLevelEight : MonoBehaviour
         if (PlayerPrefs.GetString("choosenLanguage") == "_rus" && currentUsedFont != russianFont)
         {
             currentUsedFont = russianFont;
-            Text[] array = Resources.FindObjectsOfTypeAll<Text>();
+            Text[] texts = Resources.FindObjectsOfTypeAll<Text>();
 
-            foreach (Text text in array)
+            foreach (Text text in texts)
             {
                 if(text.font == normalFont)
                 text.font = russianFont;
@@ -130,9 +130,9 @@ public class GameControllerLevelEight : MonoBehaviour
         if (PlayerPrefs.GetString("choosenLanguage") != "_rus" && currentUsedFont == russianFont)
         {
             currentUsedFont = normalFont;
-            Text[] array = Resources.FindObjectsOfTypeAll<Text>();
+            Text[] texts = Resources.FindObjectsOfTypeAll<Text>();
 
-            foreach (Text text in array)
+            foreach (Text text in texts)
             {
                 if (text.font == russianFont)
                     text.font = normalFont;

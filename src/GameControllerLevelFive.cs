@@ -739,7 +739,7 @@ public class GameControllerLevelFive : MonoBehaviour
     {
         if (combos.combo2x)
         {
-            combos.comboFull.fillAmount -= (float)1 / 3 * Time.deltaTime;
+            combos.comboFull.fillAmount -= 1f / 3 * Time.deltaTime;
 
             if (combos.comboFull.fillAmount <= 0)
             {
@@ -750,7 +750,7 @@ public class GameControllerLevelFive : MonoBehaviour
         else if (combos.combo3x)
         {
             combos.combo2x = false;
-            combos.comboFull.fillAmount -= (float)1 / 3 * Time.deltaTime;
+            combos.comboFull.fillAmount -= 1f / 3 * Time.deltaTime;
 
             if (combos.comboFull.fillAmount <= 0)
             {
@@ -761,7 +761,7 @@ public class GameControllerLevelFive : MonoBehaviour
         else if (combos.combo4x)
         {
             combos.combo2x = combos.combo3x = false;
-            combos.comboFull.fillAmount -= (float)1 / 3 * Time.deltaTime;
+            combos.comboFull.fillAmount -= 1f / 3 * Time.deltaTime;
 
             if (combos.comboFull.fillAmount <= 0)
             {
@@ -771,7 +771,7 @@ public class GameControllerLevelFive : MonoBehaviour
         else if (combos.combo5x)
         {
             combos.combo2x = combos.combo3x = combos.combo4x = false;
-            combos.comboFull.fillAmount -= (float)1 / 3 * Time.deltaTime;
+            combos.comboFull.fillAmount -= 1f / 3 * Time.deltaTime;
 
             if (combos.comboFull.fillAmount <= 0)
             {
@@ -781,7 +781,7 @@ public class GameControllerLevelFive : MonoBehaviour
         else if (combos.combo6x)
         {
             combos.combo2x = combos.combo3x = combos.combo4x = combos.combo5x = false;
-            combos.comboFull.fillAmount -= (float)1 / 3 * Time.deltaTime;
+            combos.comboFull.fillAmount -= 1f / 3 * Time.deltaTime;
 
             if (combos.comboFull.fillAmount <= 0)
             {
@@ -921,15 +921,15 @@ public class GameControllerLevelFive : MonoBehaviour
     private void HintTheObject()
     {
 
-        GameObject _yourGame = GameObject.Find("HiddenObjects");
-        if (_yourGame != null)
+        GameObject hiddenObjects = GameObject.Find("HiddenObjects");
+        if (hiddenObjects != null)
         {
-            int childs = _yourGame.transform.childCount;
+            int childs = hiddenObjects.transform.childCount;
 
             for (int i = 0; i < childs; i++)
             {
                 //If this object is visible(removed) so we can hint it!
-                if (_yourGame.transform.GetChild(i).GetComponent<Collider2D>().enabled == true)
+                if (hiddenObjects.transform.GetChild(i).GetComponent<Collider2D>().enabled == true)
                 {
                     //Avoid null reference
                     GameObject pooledObject = HintObjectPooler.instance.GetPooledObject();
@@ -941,8 +941,8 @@ public class GameControllerLevelFive : MonoBehaviour
                     }
 
                     hints.hintOn = true;
-                    pooledObject.transform.position = new Vector3((_yourGame.transform.GetChild(i).transform.position.x), (_yourGame.transform.GetChild(i).transform.position.y), 20);
-                    pooledObject.transform.rotation = _yourGame.transform.GetChild(i).transform.rotation;
+                    pooledObject.transform.position = new Vector3(hiddenObjects.transform.GetChild(i).transform.position.x, hiddenObjects.transform.GetChild(i).transform.position.y, 20);
+                    pooledObject.transform.rotation = hiddenObjects.transform.GetChild(i).transform.rotation;
                     pooledObject.SetActive(true);
 
 
@@ -960,7 +960,7 @@ public class GameControllerLevelFive : MonoBehaviour
 
         else
         {
-            Debug.LogWarning("hiddenObjects is null: " + _yourGame);
+            Debug.LogWarning("hiddenObjects is null: " + hiddenObjects);
         }
 
     }
@@ -1097,7 +1097,7 @@ public class GameControllerLevelFive : MonoBehaviour
     // return name of collided Object
     public string RaycastFunct2D(Vector3 v)
     {
-        Vector2 myVector2 = (Vector2)Camera.main.ScreenToWorldPoint(v);
+        Vector2 myVector2 = Camera.main.ScreenToWorldPoint(v);
         RaycastHit2D hit = Physics2D.Raycast(myVector2, Vector2.zero);
         if (hit.collider != null)
         {

@@ -43,7 +43,6 @@ public class GameControllerLevelOne : MonoBehaviour
     public Font normalFont;
     public Font russianFont;
     public Font currentUsedFont;
-    private static Dictionary<string, int> dh;
 
     // Use this for initialization
 
@@ -150,7 +149,7 @@ public class GameControllerLevelOne : MonoBehaviour
         playTime = 0;
         seconds = 0;
         minutes = 0;
-        // Playtimer exits on its own once startGameTime is false, so each resume has to start a
+        // Playtimer exits on its own once startGame is false, so each resume has to start a
         // new one.
         StartCoroutine(Playtimer());
     }

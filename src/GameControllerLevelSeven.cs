@@ -32,7 +32,7 @@ public class GameControllerLevelSeven : MonoBehaviour {
 
 	[HideInInspector] public int pointsSum;
 	[HideInInspector] public int numberOfHiddenObjects;
-	[HideInInspector] public System.Collections.Generic.Dictionary<string, string> hiddenObjectsDictionary;
+	[HideInInspector] public Dictionary<string, string> hiddenObjectsDictionary;
 
 	[HideInInspector] public float startGameTime;
 

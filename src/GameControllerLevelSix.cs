@@ -874,9 +874,9 @@ public class GameControllerLevelSix : MonoBehaviour
 
         if (hiddenObjects != null)
         {
-            int hintsArrayLength = hiddenObjects.transform.childCount;
+            int numberOfChildObjects = hiddenObjects.transform.childCount;
 
-            for (int i = 0; i < hintsArrayLength; i++)
+            for (int i = 0; i < numberOfChildObjects; i++)
             {
                 // The hint marks the first child of HiddenObjects whose collider is enabled, which
                 // is the object currently in play.
@@ -1048,7 +1048,7 @@ public class GameControllerLevelSix : MonoBehaviour
     {
         // A zero-length 2D raycast at the touch point returns the collider under it; an empty
         // string means nothing was hit.
-        Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(v);
+        Vector2 touchPos = Camera.main.ScreenToWorldPoint(v);
 
         RaycastHit2D hit = Physics2D.Raycast(touchPos, Vector2.zero);
         if (hit.collider != null)
