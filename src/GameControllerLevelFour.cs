@@ -337,7 +337,7 @@ public class GameControllerLevelFour : MonoBehaviour {
     {
         // A hint stays on screen for hintDisableTime seconds. After that, every "Hint"-tagged
         // object is hidden and both timers return to their defaults.
-        if (hints.hintOn) // if hint is on start decreasing the hintDisableTime and after the time ends set hintOff to false
+        if (hints.hintOn) // if hint is on start decreasing the hintDisableTime and after the time ends set hintOn to false
         {
             hints.hintDisableTime -= Time.deltaTime;
             if (hints.hintDisableTime <= 0.0f)
@@ -345,10 +345,10 @@ public class GameControllerLevelFour : MonoBehaviour {
                 hints.hintOn = !hints.hintOn;
                 // FindGameObjectsWithTag only returns active objects, which is enough here because
                 // only shown hints need hiding.
-                GameObject[] hints2 = GameObject.FindGameObjectsWithTag("Hint");
-                for (int i = 0; i < hints2.Length; i++)
+                GameObject[] hintsArray = GameObject.FindGameObjectsWithTag("Hint");
+                for (int i = 0; i < hintsArray.Length; i++)
                 {
-                    hints2[i].SetActive(false);
+                    hintsArray[i].SetActive(false);
                 }
                 hints.hintInactivityTime = 10.0f;
                 hints.hintDisableTime = 1.5f;
@@ -631,27 +631,27 @@ public class GameControllerLevelFour : MonoBehaviour {
         {
             // The multiplier comes from the one combo flag that is set. For example, 3x with 10
             // points per object adds 30; with no flag set, 10 is added.
-            pointsSum = (pointsSum + (2 * pointsPerObject));
+            pointsSum = pointsSum + (2 * pointsPerObject);
         }
         else if (combos.combo3x)
         {
-            pointsSum = (pointsSum + (3 * pointsPerObject));
+            pointsSum = pointsSum + (3 * pointsPerObject);
         }
         else if (combos.combo4x)
         {
-            pointsSum = (pointsSum + (4 * pointsPerObject));
+            pointsSum = pointsSum + (4 * pointsPerObject);
         }
         else if (combos.combo5x)
         {
-            pointsSum = (pointsSum + (5 * pointsPerObject));
+            pointsSum = pointsSum + (5 * pointsPerObject);
         }
         else if (combos.combo6x)
         {
-            pointsSum = (pointsSum + (6 * pointsPerObject));
+            pointsSum = pointsSum + (6 * pointsPerObject);
         }
         else
         {
-            pointsSum = (pointsSum + (1 * pointsPerObject));
+            pointsSum = pointsSum + (1 * pointsPerObject);
         }
         // The shared total is kept equal to this round's sum for use outside this class.
         GeneralSettings.pointsSum = pointsSum;
@@ -764,8 +764,8 @@ public class GameControllerLevelFour : MonoBehaviour {
     public void WrongAnswer()
     {
         isWrongAnswer = true;
-        // The timer is set to 2 just above, so this check always passes and every wrong tap is
-        // counted.
+        // The timer is set to 2 on the next line, so the check below always passes and every
+        // wrong tap is counted.
         timerForWrongAnswers = 2.0f; //Set the timer for wrong answers to 2 seconds.
         if (timerForWrongAnswers >= 0f)
         {
@@ -799,17 +799,17 @@ public class GameControllerLevelFour : MonoBehaviour {
             numberOfWrongAnswers = 0;
             timerForWrongAnswers = 0.0f;
             isWrongAnswer = false;
-            GameObject[] wrongs = GameObject.FindGameObjectsWithTag("WrongAnswer");
-            if (wrongs != null) //Disable all the wrong objects that are enabled on WrongAnswer 
+            GameObject[] wrongArray = GameObject.FindGameObjectsWithTag("WrongAnswer");
+            if (wrongArray != null) //Disable all the wrong objects that are enabled on WrongAnswer 
             {
-                for (int i = 0; i < wrongs.Length; i++)
+                for (int i = 0; i < wrongArray.Length; i++)
                 {
-                    wrongs[i].SetActive(false);
+                    wrongArray[i].SetActive(false);
                 }
             }
             else
             {
-                Debug.LogWarning("wrongArray is null: " + wrongs);
+                Debug.LogWarning("wrongArray is null: " + wrongArray);
             }
         }
         
@@ -878,13 +878,13 @@ public class GameControllerLevelFour : MonoBehaviour {
      */
     void HintTheObject()
     {
-        GameObject tmpParent = GameObject.Find("HiddenObjects"); //Find the parent of hidden objects
-        int nmb = tmpParent.transform.childCount;
+        GameObject hiddenObjects = GameObject.Find("HiddenObjects"); //Find the parent of hidden objects
+        int numberOfChildObjects = hiddenObjects.transform.childCount;
         // The first child with an enabled collider is the object currently being searched for,
         // because colliders are enabled one at a time from the dictionary.
-        for (int j = 0; j < nmb; j++)
+        for (int j = 0; j < numberOfChildObjects; j++)
         {
-            if (tmpParent.transform.GetChild(j).GetComponent<Collider2D>().enabled) //Collider2D from child at position j on HiddenObjects
+            if (hiddenObjects.transform.GetChild(j).GetComponent<Collider2D>().enabled) //Collider2D from child at position j on HiddenObjects
             {
                 GameObject hintObject = HintObjectPooler.instance.GetPooledObject(); //Initialized the object
                 // If the pool is empty, the method returns before hintOn is set, so the coins
@@ -893,8 +893,8 @@ public class GameControllerLevelFour : MonoBehaviour {
 
                 hints.hintOn = true; //set hintOn to true
 
-                hintObject.transform.position = new Vector3(tmpParent.transform.GetChild(j).transform.position.x, tmpParent.transform.GetChild(j).transform.position.y, 20.0f); //Set the position for hintObject
-                hintObject.transform.rotation = tmpParent.transform.GetChild(j).transform.rotation; //Set the rotation for hintObject
+                hintObject.transform.position = new Vector3(hiddenObjects.transform.GetChild(j).transform.position.x, hiddenObjects.transform.GetChild(j).transform.position.y, 20.0f); //Set the position for hintObject
+                hintObject.transform.rotation = hiddenObjects.transform.GetChild(j).transform.rotation; //Set the rotation for hintObject
                 hintObject.SetActive(true); //Enable the object
 
 
@@ -913,16 +913,15 @@ public class GameControllerLevelFour : MonoBehaviour {
     public void DisableHint()
     {
         hints.hintOn = false;
-        // After a hint is cleared this way, the next hint lasts 1.5 seconds; the timer only goes
-        // back to 5 when a hint runs out on its own.
+        // After a hint is cleared this way, the next hint lasts 1.5 seconds, as it does after a
+        // hint runs out on its own.
         hints.hintDisableTime = 1.5f;
         hints.hintInactivityTime = 10.0f;
-        GameObject[] hints2 = GameObject.FindGameObjectsWithTag("Hint"); //find hints in scene
-        for (int i = 0; i < hints2.Length; i++)
+        GameObject[] hintsArray = GameObject.FindGameObjectsWithTag("Hint"); //find hints in scene
+        for (int i = 0; i < hintsArray.Length; i++)
         {
-            hints2[i].SetActive(false);
+            hintsArray[i].SetActive(false);
         }
-        hints.hintInactivityTime = 10.0f;
         EnableBtnHint(); //enable button for hint
     }
 
@@ -1048,7 +1047,7 @@ public class GameControllerLevelFour : MonoBehaviour {
         RaycastHit2D hitInfoName2D = Physics2D.Raycast(touchPositionWorld, Vector2.zero);
         if (hitInfoName2D.collider != null) //if ray hit not null
         {
-            return (hitInfoName2D.transform.name);
+            return hitInfoName2D.transform.name;
         }
 
         return string.Empty;

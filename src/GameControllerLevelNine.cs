@@ -806,18 +806,16 @@ public class GameControllerLevelNine : MonoBehaviour
             isWrongAnswer = false;
 
             GameObject[] wrong = GameObject.FindGameObjectsWithTag("WrongAnswer");
+            if (wrong != null)
             {
-                if (wrong != null)
+                for (int i = 0; i < wrong.Length; i++)
                 {
-                    for (int i = 0; i < wrong.Length; i++)
-                    {
-                        wrong[i].SetActive(false);
-                    }
+                    wrong[i].SetActive(false);
                 }
-                else
-                {
-                    Debug.LogWarning("wrongArray is null: " + wrong);
-                }
+            }
+            else
+            {
+                Debug.LogWarning("wrongArray is null: " + wrong);
             }
         }
     }
@@ -958,8 +956,8 @@ public class GameControllerLevelNine : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the rewarded-video menu and stops play. The timers keep running until their next check
-    /// sees startGame false.
+    /// Opens the rewarded-video menu and stops play. StopAllCoroutines ends the running timer at once;
+    /// VideoForCoinsYes and VideoForCoinsNo start a new one.
     /// </summary>
     void BuyCoins()
     {

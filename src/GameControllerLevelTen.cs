@@ -481,8 +481,8 @@ public class GameControllerLevelTen : MonoBehaviour
         // enable hidden objects collider
         if (hiddenObjectsDictionary.Count > 0)
         {
-            // Maps each display key to its scene object name. A key that is not listed leaves
-            // every collider off but is still removed below.
+            // Maps each display key to its scene object name. A key that is not listed enables
+            // no collider but is still removed below.
             switch (hiddenObjectsDictionary.First().Key)
             {
                 case "Crown":
@@ -836,9 +836,7 @@ public class GameControllerLevelTen : MonoBehaviour
             // penalty menu shown in its place.
             if (menus.pauseMenu.activeSelf)
             {
-                {
-                    menus.pauseMenu.SetActive(false);                                                                          // disable pause menu
-                }
+                menus.pauseMenu.SetActive(false);                                                                          // disable pause menu
             }
             menuManager.ShowMenu(menus.penaltyPauseMenu);                                                             // opens menu
             // SendMessage("Start") runs the penalty script's Start again, so its setup repeats on
@@ -897,10 +895,10 @@ public class GameControllerLevelTen : MonoBehaviour
         if (hiddenObjects != null)
         {
 
-            int numberOfHiddenObjects = hiddenObjects.transform.childCount;
+            int numberOfChildObjects = hiddenObjects.transform.childCount;
 
             // goes through all hidden objects
-            for (int i = 0; i < numberOfHiddenObjects; i++)
+            for (int i = 0; i < numberOfChildObjects; i++)
             {
                 // gets a disabled object witch where collider is enabled
                 if (hiddenObjects.transform.GetChild(i).GetComponent<Collider2D>().enabled)
