@@ -207,8 +207,8 @@ public class GameControllerLevelThree : MonoBehaviour
     {
         if (Input.GetKeyUp(KeyCode.Escape))
         {
-            // Escape pauses while playing and resumes while paused. In any other state, such as
-            // the coin-video menu, it does nothing.
+            // Escape pauses while playing and resumes while paused, the coin-video menu included,
+            // as BuyCoins sets pauseOn too.
             if (Variables.startGame)
             {
                 PauseGame();
@@ -329,8 +329,8 @@ public class GameControllerLevelThree : MonoBehaviour
 
         games.game1.SetActive(false);
 
-        // This stops every coroutine on this component, including the running clock and the
-        // pause-menu wait itself. Resuming therefore has to start a fresh timer coroutine.
+        // This stops every coroutine on this component, including the running clock and this
+        // coroutine itself. Resuming therefore has to start a fresh timer coroutine.
         StopAllCoroutines();
 
         ResetCombo();
@@ -1005,13 +1005,13 @@ public class GameControllerLevelThree : MonoBehaviour
 
         Variables.startGame = true;
         Variables.pauseOn = false;
+        // Both modes re-activate the board that BuyCoins hid.
         if (GeneralSettings.currentLevel == 3)
         {
             if (!games.game1.activeSelf)
             {
                 games.game1.SetActive(true);
             }
-            // Both modes re-activate the board that BuyCoins hid.
             StartCoroutine(Playtimer());
         }
         else if (GeneralSettings.currentLevel == 4)

@@ -215,7 +215,7 @@ public class GameControllerLevelTwo : MonoBehaviour
 
     /// <summary>
     /// Ticks once per second while the game runs. Starting at 30, the first tick shows 00:29. The
-    /// clock sound plays on the ticks that leave 5 through 1, so it plays five times. Once timeInt
+    /// clock sound plays on the ticks that start from 5 through 1, so it plays five times. Once timeInt
     /// is 0, every further second rewrites 00:00 and replays the end sound until the game stops.
     /// </summary>
     IEnumerator CountdownTimer()
@@ -900,7 +900,7 @@ public class GameControllerLevelTwo : MonoBehaviour
     }
 
     /// <summary>
-    /// Pauses play behind the coins-for-video menu. Clearing startGame ends the running timer loop.
+    /// Pauses play behind the coins-for-video menu. StopAllCoroutines ends the running timer loop.
     /// </summary>
     void BuyCoins()
     {
@@ -1013,8 +1013,7 @@ public class GameControllerLevelTwo : MonoBehaviour
         }
         else
         {
-            return string.Empty
-;
+            return string.Empty;
         }
     }
 }
