@@ -29,6 +29,34 @@ public class LevelScene
     public Text timeText, highScorePoints, highScoreCoins, penaltyCountdown;
     public Font normalFont = new Font("normal"), russianFont = new Font("russian");
 
+    /// <summary>One frame of the host's loop, in seconds.</summary>
+    public const float Frame = 0.05f;
+
+    /// <summary>Runs the frames of that many seconds.</summary>
+    public static void Wait(float seconds)
+    {
+        for (int i = 0; i < Math.Round(seconds / Frame); i++) SceneManager.Step(Frame);
+    }
+
+    /// <summary>A finger lifted on that object, then a frame.</summary>
+    public void Tap(GameObject target)
+    {
+        Input.Tap(target.transform.position);
+        SceneManager.Step(Frame);
+    }
+
+    public void Click(string button)
+    {
+        buttons[button].Click();
+        SceneManager.Step(Frame);
+    }
+
+    public static void Escape()
+    {
+        Input.ReleaseKey(KeyCode.Escape);
+        SceneManager.Step(Frame);
+    }
+
     /// <summary>The controller that plays a level mode: world 1 index 0..8, world 2 index 0..9.</summary>
     public static string ControllerName(int world, int level) =>
         "GameControllerLevel" + levelNames[world == 1 ? (level + 1) / 2 : 5 + level / 2];

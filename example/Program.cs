@@ -19,8 +19,7 @@ PlayerPrefs.path = Path.GetFullPath(Environment.GetEnvironmentVariable("PLAYERPR
 var scene = LevelScene.Load(world, level);
 var view = new PlayerView(scene);
 Console.WriteLine($"{LevelScene.ControllerName(world, level)}, world {world} level {level}");
-const float frame = 0.05f;
-SceneManager.Step(frame);
+SceneManager.Step(LevelScene.Frame);
 view.Print();
 
 string line;
@@ -34,19 +33,16 @@ while ((line = Console.ReadLine()) != null)
         case "tap" when words.Length == 2:
             var target = words[1] == "Background" ? scene.background : scene.hiddenObjects.GetValueOrDefault(words[1]);
             if (target == null) { Console.WriteLine("no such object"); continue; }
-            Input.Tap(target.transform.position);
-            SceneManager.Step(frame);
+            scene.Tap(target);
             break;
         case "click" when words.Length == 2 && scene.buttons.ContainsKey(words[1]):
-            scene.buttons[words[1]].Click();
-            SceneManager.Step(frame);
+            scene.Click(words[1]);
             break;
         case "escape":
-            Input.ReleaseKey(KeyCode.Escape);
-            SceneManager.Step(frame);
+            LevelScene.Escape();
             break;
         case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
-            for (int i = 0; i < Math.Round(seconds / frame); i++) SceneManager.Step(frame);
+            LevelScene.Wait(seconds);
             break;
         default:
             Console.WriteLine("commands: tap Object_N | tap Background | click pause|resume|hint|yes|no | escape | wait <seconds>");

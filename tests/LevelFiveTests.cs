@@ -16,7 +16,7 @@ public class LevelFiveTests
         Play.FirstLaunch();
         var scene = Play.Level(1, 7);
         FindListed(scene, 4);
-        Play.Wait(1.2f);
+        LevelScene.Wait(1.2f);
         Assert.True(scene.menus.highScoreMenu.activeSelf);
         Assert.Equal("100000", scene.highScorePoints.text);
 
@@ -26,10 +26,10 @@ public class LevelFiveTests
         Assert.Equal(100000, GeneralSettings.points[7]);
         scene = Play.Level(1, 7);
         FindListed(scene, 5);
-        Play.Wait(1.2f);
+        LevelScene.Wait(1.2f);
         Assert.False(scene.menus.highScoreMenu.activeSelf);
         FindListed(scene, 1);
-        Play.Wait(1.2f);
+        LevelScene.Wait(1.2f);
         Assert.True(scene.menus.highScoreMenu.activeSelf);
     }
 
@@ -40,7 +40,7 @@ public class LevelFiveTests
         var scene = Play.Level(1, 7);
         var shown = Enumerable.Range(1, 4).Select(scene.Listed).ToList();
         FindListed(scene, 4);
-        Play.Wait(1.2f);
+        LevelScene.Wait(1.2f);
 
         SceneManager.UnloadScene(false);
         scene = Play.Level(1, 7);
@@ -61,10 +61,10 @@ public class LevelFiveTests
         Play.FirstLaunch();
         var scene = Play.Level(1, 8);
         FindListed(scene, 1);
-        Play.Wait(29f);
+        LevelScene.Wait(29f);
         Assert.Equal("00:01", scene.timeText.text);
         Assert.False(scene.menus.highScoreMenu.activeSelf);
-        Play.Wait(2f);
+        LevelScene.Wait(2f);
         Assert.Equal("00:00", scene.timeText.text);
         Assert.True(scene.menus.highScoreMenu.activeSelf);
         Assert.Equal(10000, PlayerPrefs.GetInt("pointsInLevelFiveTA"));

@@ -12,8 +12,6 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-    public const float Frame = 0.05f;
-
     public static void FirstLaunch(string language = "en_US")
     {
         Environment.SetEnvironmentVariable("LANG", language);
@@ -34,32 +32,13 @@ public static class Play
     public static LevelScene Level(int world, int level)
     {
         var scene = LevelScene.Load(world, level);
-        Wait(1.5f);
+        LevelScene.Wait(1.5f);
         return scene;
-    }
-
-    public static void Wait(float seconds)
-    {
-        for (int i = 0; i < Math.Round(seconds / Frame); i++) SceneManager.Step(Frame);
     }
 
     public static void Tap(this LevelScene scene, string name)
     {
-        var target = name == "Background" ? scene.background : scene.hiddenObjects[name];
-        Input.Tap(target.transform.position);
-        SceneManager.Step(Frame);
-    }
-
-    public static void Click(this LevelScene scene, string button)
-    {
-        scene.buttons[button].Click();
-        SceneManager.Step(Frame);
-    }
-
-    public static void Escape()
-    {
-        Input.ReleaseKey(KeyCode.Escape);
-        SceneManager.Step(Frame);
+        scene.Tap(name == "Background" ? scene.background : scene.hiddenObjects[name]);
     }
 
     /// <summary>The scene object of a word that the item list shows.</summary>

@@ -25,10 +25,10 @@ public class PlayFlowTests
     static void AssertTimerRuns(LevelScene scene)
     {
         var before = scene.timeText.text;
-        Play.Wait(1.05f);
+        LevelScene.Wait(1.05f);
         var after = scene.timeText.text;
         Assert.NotEqual(before, after);
-        Play.Wait(1f);
+        LevelScene.Wait(1f);
         Assert.Equal(1, System.Math.Abs(Seconds(scene.timeText.text) - Seconds(after)));
     }
 
@@ -44,18 +44,18 @@ public class PlayFlowTests
         AssertTimerRuns(scene);
         foreach (var byEscape in new[] { false, true })
         {
-            if (byEscape) Play.Escape(); else scene.Click("pause");
+            if (byEscape) LevelScene.Escape(); else scene.Click("pause");
             Assert.True(scene.menus.pauseMenu.activeSelf);
             Assert.True(Advertisement.Banner.isShowing);
-            Play.Wait(1.1f);
+            LevelScene.Wait(1.1f);
             Assert.False(scene.board.activeSelf);
             Assert.True(scene.sounds["backgroundMenuMusic"].isPlaying);
             Assert.False(scene.sounds["backgroundMusic"].isPlaying);
             var frozen = scene.timeText.text;
-            Play.Wait(2f);
+            LevelScene.Wait(2f);
             Assert.Equal(frozen, scene.timeText.text);
 
-            if (byEscape) Play.Escape(); else scene.Click("resume");
+            if (byEscape) LevelScene.Escape(); else scene.Click("resume");
             Assert.False(Advertisement.Banner.isShowing);
             Assert.True(scene.board.activeSelf);
             Assert.True(scene.sounds["backgroundMusic"].isPlaying);
@@ -76,7 +76,7 @@ public class PlayFlowTests
         var listed = Enumerable.Range(1, 4).Select(scene.Listed).Select(name => scene.hiddenObjects[name].transform.position);
         Assert.Contains(listed, p => p.x == marker.transform.position.x && p.y == marker.transform.position.y);
         Assert.False(scene.hints.btnHint.interactable);
-        Play.Wait(1.6f);
+        LevelScene.Wait(1.6f);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Hint"));
     }
 
@@ -86,7 +86,7 @@ public class PlayFlowTests
         foreach (var yes in new[] { true, false })
         {
             var scene = Start(world, level, 0);
-            Play.Wait(1.2f);
+            LevelScene.Wait(1.2f);
             scene.Click("hint");
             Assert.True(scene.menus.videoForCoinsMenu.activeSelf);
             Assert.False(scene.board.activeSelf);
@@ -105,11 +105,11 @@ public class PlayFlowTests
     {
         var scene = Start(world, level, 0);
         for (int i = 0; i < 5; i++) scene.Tap("Background");
-        Play.Wait(Play.Frame);
+        LevelScene.Wait(LevelScene.Frame);
         Assert.True(scene.menus.penaltyPauseMenu.activeSelf);
         Assert.False(scene.menus.pauseMenu.activeSelf);
         Assert.False(Variables.startGame);
-        Play.Wait(3.2f);
+        LevelScene.Wait(3.2f);
         Assert.True(scene.menus.gamePlayMenu.activeSelf);
         Assert.False(scene.menus.penaltyPauseMenu.activeSelf);
         Assert.True(Variables.startGame);
@@ -122,9 +122,9 @@ public class PlayFlowTests
     {
         var scene = Start(world, level, GeneralSettings.coinsForHint);
         var idle = scene.hints.buttonHintAnimHolder.GetComponent<Animation>();
-        Play.Wait(9.5f);
+        LevelScene.Wait(9.5f);
         Assert.Equal(0, idle.timesPlayed);
-        Play.Wait(1f);
+        LevelScene.Wait(1f);
         Assert.Equal(1, idle.timesPlayed);
         Assert.Equal(1, scene.sounds["hintInactivity"].timesPlayed);
     }
@@ -133,13 +133,13 @@ public class PlayFlowTests
     public void TheClockSoundsInTheLastFiveSecondsAndTheEndSoundAtZero(int world, int level)
     {
         var scene = Start(world, level, 0);
-        Play.Wait(23.9f);
+        LevelScene.Wait(23.9f);
         Assert.Equal("00:06", scene.timeText.text);
         Assert.Equal(0, scene.sounds["clock"].timesPlayed);
-        Play.Wait(5f);
+        LevelScene.Wait(5f);
         Assert.Equal("00:01", scene.timeText.text);
         Assert.Equal(4, scene.sounds["clock"].timesPlayed);
-        Play.Wait(2f);
+        LevelScene.Wait(2f);
         Assert.Equal("00:00", scene.timeText.text);
         Assert.Equal(5, scene.sounds["clock"].timesPlayed);
         Assert.True(scene.sounds["clockEnd"].timesPlayed > 0);
@@ -150,7 +150,7 @@ public class PlayFlowTests
     {
         if (IsTimeAttack(world, level)) return;
         var scene = Start(world, level, 0);
-        Play.Wait(64.9f);
+        LevelScene.Wait(64.9f);
         Assert.Equal("01:05", scene.timeText.text);
     }
 }

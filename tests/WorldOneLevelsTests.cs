@@ -14,7 +14,7 @@ public class WorldOneLevelsTests
         var scene = Play.Level(1, level);
         while (scene.Field<int>("numberOfHiddenObjects") < scene.hiddenObjects.Count)
             scene.Tap(scene.Listed(1) ?? scene.Listed(2) ?? scene.Listed(3) ?? scene.Listed(4));
-        Play.Wait(1.2f);
+        LevelScene.Wait(1.2f);
         Assert.True(scene.menus.highScoreMenu.activeSelf);
         Assert.Equal(scene.Field<int>("pointsSum"), PlayerPrefs.GetInt(pointsKey));
         Play.Relaunch();
@@ -32,7 +32,7 @@ public class WorldOneLevelsTests
         Play.FirstLaunch();
         var scene = Play.Level(1, level);
         scene.Tap(scene.Listed(1));
-        Play.Wait(31.5f);
+        LevelScene.Wait(31.5f);
         Assert.Equal("00:00", scene.timeText.text);
         Assert.True(scene.menus.highScoreMenu.activeSelf);
         Assert.Equal(10000, PlayerPrefs.GetInt(pointsKey));

@@ -19,7 +19,7 @@ public class WorldTwoLevelsTests
             Assert.True(Variables.startGame);
             scene.Tap(scene.Listed(1) ?? scene.Listed(2) ?? scene.Listed(3) ?? scene.Listed(4));
         }
-        Play.Wait(1.2f);
+        LevelScene.Wait(1.2f);
         Assert.True(scene.menus.highScoreMenu.activeSelf);
         Play.Relaunch();
         Assert.Equal(2, GeneralSettings.world2GameNumberInLevel[level]);
@@ -36,10 +36,10 @@ public class WorldTwoLevelsTests
     {
         Play.FirstLaunch();
         var scene = Play.Level(2, level);
-        Play.Wait(29);
+        LevelScene.Wait(29);
         Assert.Equal("00:01", scene.timeText.text);
         Assert.False(scene.menus.highScoreMenu.activeSelf);
-        Play.Wait(2.5f);
+        LevelScene.Wait(2.5f);
         Assert.Equal("00:00", scene.timeText.text);
         Assert.True(scene.menus.highScoreMenu.activeSelf);
         Assert.Equal(2, PlayerPrefs.GetInt(PlayerPrefsController.GameNumberKey(level + 1)));
