@@ -77,8 +77,7 @@ namespace UnityEngine
         {
             foreach (var c in components.ToList())
             {
-                var m = c.GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-                m?.Invoke(c, null);
+                SceneManager.Method(c, methodName)?.Invoke(c, null);
             }
         }
 

@@ -58,9 +58,13 @@ namespace UnityEngine.SceneManagement
                 }
         }
 
+        /// <summary>The component's method of that name without parameters, private ones too; null when none.</summary>
+        internal static System.Reflection.MethodInfo Method(Component c, string name) =>
+            c.GetType().GetMethod(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+
         static void Call(MonoBehaviour b, string method)
         {
-            var m = b.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null);
+            var m = Method(b, method);
             if (m == null) return;
             try { m.Invoke(b, null); }
             catch (System.Reflection.TargetInvocationException e) { Debug.LogException(e.InnerException); }
