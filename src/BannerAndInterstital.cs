@@ -37,9 +37,7 @@ public class BannerAndInterstital : MonoBehaviour
     {
         if (result == ShowResult.Finished)
         {
-            GeneralSettings.coins += coinsForVideo;
-            PlayerPrefs.SetInt("coins", GeneralSettings.coins);
-            PlayerPrefs.Save();
+            GeneralSettings.AddCoins(coinsForVideo);
         }
     }
 }

@@ -29,6 +29,14 @@ public static class GeneralSettings
     // three, and so on; the second of a pair is time attack ("TA").
     static readonly string[] levelNames = { "One", "Two", "Three", "Four", "Five" };
 
+    /// <summary>Adds coins and saves them at once.</summary>
+    public static void AddCoins(int amount)
+    {
+        coins += amount;
+        PlayerPrefs.SetInt("coins", coins);
+        PlayerPrefs.Save();
+    }
+
     static GeneralSettings()
     {
         Load();

@@ -90,7 +90,7 @@ public static class LevelGame
         }
         GeneralSettings.points[index] += pointsSum;
         PlayerPrefs.SetInt("pointsInLevel" + levelName + (countUp ? "" : "TA"), GeneralSettings.points[index]);
-        AddEndOfLevelCoins();
+        GeneralSettings.AddCoins(GeneralSettings.coinsAddedOnEndOfLevel);
     }
 
     /// <summary>Saves a won world-2 game: the level's next game number and the coins for finishing.</summary>
@@ -100,13 +100,6 @@ public static class LevelGame
         GeneralSettings.world2GameNumberInLevel[index]++;
         // SaveGameNumber counts levels from 1.
         playerPrefsController.SaveGameNumber(index + 1, GeneralSettings.world2GameNumberInLevel[index]);
-        AddEndOfLevelCoins();
-    }
-
-    static void AddEndOfLevelCoins()
-    {
-        GeneralSettings.coins += GeneralSettings.coinsAddedOnEndOfLevel;
-        PlayerPrefs.SetInt("coins", GeneralSettings.coins);
-        PlayerPrefs.Save();
+        GeneralSettings.AddCoins(GeneralSettings.coinsAddedOnEndOfLevel);
     }
 }
